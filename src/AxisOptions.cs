@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum AxisOptions
+{
+    Both,
+    Horizontal,
+    Vertical
+}

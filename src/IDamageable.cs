@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IDamageable
+{
+    void GetHit(float damage);
+}

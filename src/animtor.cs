@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Copies the player's velocity and ground/jump flags into Animator parameters each frame. Needs
+/// PelayerCorlerl on the same object.
+/// </summary>
+public class animtor : MonoBehaviour
+{
+    private Animator anim;
+    private Rigidbody2D rb;
+    private PelayerCorlerl ww;
+    // Start is called before the first frame update
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+        rb = GetComponent<Rigidbody2D>();
+        ww = GetComponent<PelayerCorlerl>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        anim.SetFloat("Speed", Mathf.Abs(rb.velocity.x) );
+        anim.SetFloat("Y", rb.velocity.y);
+        anim.SetBool("Jump", ww.isJumping);
+
+        anim.SetBool("ground", ww.isGround);
+
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class wuanydoor : MonoBehaviour
+{
+    Animator anin;
+    BoxCollider2D box2d;
+    // Start is called before the first frame update
+    void Start()
+    {
+        anin = GetComponent<Animator>();
+        box2d = GetComponent<BoxCollider2D>();
+        anin.SetBool("open", true);
+        box2d.enabled = true;
+    }
+    public void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.CompareTag("Player"))
+        {
+            Debug.Log("进入门的范围");
+            GameManager.instance.NextLevel();
+            GameManager.instance.cunchu();
+        }
+    }
+}

@@ -86,7 +86,7 @@ public class EnemyController : MonoBehaviour
         {
             // EnemyDead is called on every frame the enemy is dead, not once.
             GameManager.instance.EnemyDead(this);
-            // strattime is set only in Start, so this delay counts from spawn, not from death.
+            // strattime follows Time.time while alive, so this delay counts from death.
             if (Time.time > strattime + waittime)
             {
                 // Five copies of mubei are spawned at x offsets -1.4, -0.7, 0, 0.7 and 1.4.
@@ -101,6 +101,7 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
+            strattime = Time.time;
             huanggua.OnUpdate(this);
             anim.SetInteger("state", animstate);
 

@@ -58,10 +58,6 @@ public class PelayerCorlerl : MonoBehaviour, IDamageable
             // The "Hit" state lives on animator layer 1. While it plays, FixedUpdate skips move
             // and jump so a knockback impulse is not overwritten.
             isHurt = animator.GetCurrentAnimatorStateInfo(1).IsName("Hit");
-            move();
-        
-            jump();
-        
             jumppresss();
         }
         else

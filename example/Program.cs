@@ -58,7 +58,7 @@ public static class Program
 
     static string At(Component c) => $"({c.transform.position.x:0.00},{c.transform.position.y:0.00})";
 
-    static string State(Component c) => c.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name;
+    public static string State(Component c) => c.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name;
 
     static string Shown(GameObject g) => g.activeSelf ? "shown" : "hidden";
 

@@ -20,8 +20,9 @@ public static class Level
     public static void Register()
     {
         LayerMask.names = new[] { "Default", "ground", "Player", "boom", "people" };
-        Physics2D.IgnoreLayerCollision(4, 4);
-        Physics2D.IgnoreLayerCollision(4, 0);
+        var people = LayerMask.NameToLayer("people");
+        Physics2D.IgnoreLayerCollision(people, people);
+        Physics2D.IgnoreLayerCollision(people, LayerMask.NameToLayer("Default"));
         SceneManager.buildList = new List<Action> { Build, Build };
     }
 

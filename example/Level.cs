@@ -95,7 +95,7 @@ public static class Level
                 (null, "dead", a => a.GetBool("IsDead")), ("ground", "air", a => !a.GetBool("ground")),
                 ("air", "land", a => a.GetBool("ground")), (null, "Hit", a => a.ConsumeTrigger("Hit"))
             });
-        var p = player.AddComponent<PelayerCorlerl>();
+        var p = player.AddComponent<PlayerController>();
         p.groundCheck = Obj("groundCheck", 0, -0.5f, player.transform).transform;
         p.checkRadius = 0.1f;
         p.groundlayer = LayerMask.GetMask("ground");

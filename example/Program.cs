@@ -64,7 +64,7 @@ public static class Program
 
     public static string Show()
     {
-        var p = Object.FindObjectOfType<PelayerCorlerl>();
+        var p = Object.FindObjectOfType<PlayerController>();
         var ui = UiManager.instance;
         var icons = Enumerable.Range(0, 3).Count(i => ui.healthbar.transform.GetChild(i).gameObject.activeSelf);
         var bombs = Object.FindObjectsOfType<Bomb>().Select(b => At(b) + " " + State(b));

@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static GameManager instance;
     public bool gameover;
-    private PelayerCorlerl player;
+    private PlayerController player;
     private chukou door;
     public List<EnemyController> enemies = new List<EnemyController>();
 
@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
         this.door = door;
     }
 
-    public void Isplayer(PelayerCorlerl player)
+    public void Isplayer(PlayerController player)
     {
         this.player = player;
         if (player.Death)

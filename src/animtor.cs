@@ -2,19 +2,19 @@ using UnityEngine;
 
 /// <summary>
 /// Copies the player's velocity and ground/jump flags into Animator parameters each frame. Needs
-/// PelayerCorlerl on the same object.
+/// PlayerController on the same object.
 /// </summary>
 public class animtor : MonoBehaviour
 {
     private Animator anim;
     private Rigidbody2D rb;
-    private PelayerCorlerl ww;
+    private PlayerController ww;
     // Start is called before the first frame update
     void Start()
     {
         anim = GetComponent<Animator>();
         rb = GetComponent<Rigidbody2D>();
-        ww = GetComponent<PelayerCorlerl>();
+        ww = GetComponent<PlayerController>();
     }
 
     // Update is called once per frame

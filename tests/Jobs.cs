@@ -23,7 +23,7 @@ public class Jobs
         return shown;
     }
 
-    static PelayerCorlerl Player => Object.FindObjectOfType<PelayerCorlerl>();
+    static PlayerController Player => Object.FindObjectOfType<PlayerController>();
     static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     static Bomb[] Bombs => Object.FindObjectsOfType<Bomb>();
     static void Put(Component c, float x) => c.transform.position = new Vector3(x, 0.5f);

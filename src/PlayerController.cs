@@ -4,7 +4,7 @@ using UnityEngine;
 /// Player controller and damage target. Health stays within 0..3 to match the three-icon health bar
 /// in UiManager.
 /// </summary>
-public class PelayerCorlerl : MonoBehaviour, IDamageable
+public class PlayerController : MonoBehaviour, IDamageable
 { private Rigidbody2D rd;
     public float speed;
     public float jumpforce;

@@ -29,12 +29,12 @@ public class PatrolState : EnemyBaseState
         // On arrival, patrol is re-entered, and its SwitchPoint then picks the other endpoint.
         if (Mathf.Abs(enemy.transform.position.x - enemy.Point.position.x) < 0.01f)
         {
-            enemy.transtationstate(enemy.patrolState);
+            enemy.TransitionState(enemy.patrolState);
         }
 
         if (enemy.attacklist.Count > 0)
         {
-            enemy.transtationstate(enemy.attackstate);
+            enemy.TransitionState(enemy.attackstate);
         }
     }
 }

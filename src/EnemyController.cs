@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = System.Object;
 
 /// <summary>
 /// Base enemy. Each instance owns its own state objects.
@@ -12,7 +11,7 @@ public class EnemyController : MonoBehaviour
     public float strattime;
     public float waittime;
     
-    private EnemyBaseState huanggua;
+    private EnemyBaseState currentState;
     public PatrolState patrolState = new PatrolState();
     public attackstate attackstate = new attackstate();
 
@@ -67,7 +66,7 @@ public class EnemyController : MonoBehaviour
     void Start()
     {
         GameManager.instance.IsEnemy(this);
-        transtationstate(patrolState);
+        TransitionState(patrolState);
         if (isboos)
         {
             // The boss bar's maximum comes from Health, so Health must be set before Start.
@@ -102,7 +101,7 @@ public class EnemyController : MonoBehaviour
         else
         {
             strattime = Time.time;
-            huanggua.OnUpdate(this);
+            currentState.OnUpdate(this);
             anim.SetInteger("state", animstate);
 
 
@@ -116,17 +115,17 @@ public class EnemyController : MonoBehaviour
     
     
     
-    public void transtationstate(EnemyBaseState state)
+    public void TransitionState(EnemyBaseState state)
     {
-        huanggua = state;
-        huanggua.EnterState(this);
+        currentState = state;
+        currentState.EnterState(this);
     }
     
     public void Moveto()
     {
         //walk
         transform.position = Vector2.MoveTowards(transform.position, Point.position, Speed * Time.deltaTime);
-        FilpDirection();
+        FlipDirection();
     }
 
    
@@ -160,7 +159,7 @@ public class EnemyController : MonoBehaviour
     }
 
     
-    public void FilpDirection()
+    public void FlipDirection()
     {
         if (transform.position.x < Point.position.x)
         {
@@ -168,7 +167,7 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            transform.rotation  = (Quaternion.Euler(0, 180, 0));
+            transform.rotation = Quaternion.Euler(0, 180, 0);
         }
     }
     
@@ -208,10 +207,10 @@ public class EnemyController : MonoBehaviour
          
          
          if (  Death==false&&GameManager.instance.gameover==false)
-         StartCoroutine(OnAlan());
+         StartCoroutine(OnAlarm());
      }
 
-     IEnumerator OnAlan()
+     IEnumerator OnAlarm()
      {
          Sign.SetActive(true);
          // Needs a clip playing on the sign's Animator, or indexing [0] throws.

@@ -22,7 +22,7 @@ public class attackstate : EnemyBaseState
         {
             // Execution continues after this switch, and Point is now a patrol endpoint, so Moveto
             // heads there.
-            enemy.transtationstate(enemy.patrolState);
+            enemy.TransitionState(enemy.patrolState);
         }
         
         // Nearest is judged on x only. On a tie the current target is kept.

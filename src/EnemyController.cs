@@ -70,7 +70,7 @@ public class EnemyController : MonoBehaviour
         if (isboos)
         {
             // The boss bar's maximum comes from Health, so Health must be set before Start.
-            UiManager.instance.Setbooshealth(Health);
+            UiManager.instance.SetBossHealth(Health);
         }
         
         
@@ -107,7 +107,7 @@ public class EnemyController : MonoBehaviour
 
             if (isboos)
             {
-                UiManager.instance.UpdateBoosHealth(Health);
+                UiManager.instance.UpdateBossHealth(Health);
             }
         }
         

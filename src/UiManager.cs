@@ -66,7 +66,7 @@ public class UiManager : MonoBehaviour
    {
        panel.SetActive(true);
        isUiActive = false;
-       Fuck(isUiActive);
+       SetControlsActive(isUiActive);
        jump.SetActive(false);
        attack.SetActive(false);
        fxObject.SetActive(false);
@@ -86,13 +86,13 @@ public class UiManager : MonoBehaviour
    /// <summary>
    /// Sets the slider maximum from the boss's starting Health.
    /// </summary>
-   public void Setbooshealth(float health)
+   public void SetBossHealth(float health)
    {
       booshealthbar.maxValue = health;
 
    }
 
-   public void UpdateBoosHealth(float health)
+   public void UpdateBossHealth(float health)
    {
       
       booshealthbar.value = health;
@@ -113,11 +113,11 @@ public class UiManager : MonoBehaviour
 
    }
 
-   private void Fuck(bool okk)
+   private void SetControlsActive(bool active)
    {
-      jump.SetActive(okk);
-     attack.SetActive(okk);
-      fxObject.SetActive(okk);
+      jump.SetActive(active);
+     attack.SetActive(active);
+      fxObject.SetActive(active);
       
    }
    

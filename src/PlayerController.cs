@@ -58,7 +58,7 @@ public class PlayerController : MonoBehaviour, IDamageable
             // The "Hit" state lives on animator layer 1. While it plays, FixedUpdate skips move
             // and jump so a knockback impulse is not overwritten.
             isHurt = animator.GetCurrentAnimatorStateInfo(1).IsName("Hit");
-            jumppresss();
+            InputCheck();
         }
         else
         {
@@ -87,7 +87,7 @@ public class PlayerController : MonoBehaviour, IDamageable
 
     }
 
-    private void jumppresss()
+    private void InputCheck()
     {
         if (Input.GetButtonDown("Jump") && isGround == true)
         {
@@ -172,7 +172,7 @@ public class PlayerController : MonoBehaviour, IDamageable
        // t>2.5.
        if ( Time.time > nextAttack)
        {
-           GameObject bomb =Instantiate(bombPrefab, transform.position, bombPrefab.transform.rotation);
+           Instantiate(bombPrefab, transform.position, bombPrefab.transform.rotation);
            nextAttack = Time.time + attackRate;
        }
 

@@ -54,31 +54,31 @@ public class Bomb : MonoBehaviour
     {
         // The collider is disabled first so the overlap query does not return the bomb itself.
         coll.enabled = false;
-        Collider2D[] abc = Physics2D.OverlapCircleAll(transform.position, radius, layer);
+        Collider2D[] targets = Physics2D.OverlapCircleAll(transform.position, radius, layer);
         rd.gravityScale = 0;
-        foreach (var gg in abc)
+        foreach (var target in targets)
         {
-            // Example: a target 1 unit to the left gives ww=(1,0), so the push is
+            // Example: a target 1 unit to the left gives offset=(1,0), so the push is
             // (-1,1)*boomfroce, away and upward.
-            Vector3 ww = transform.position - gg.transform.position;
+            Vector3 offset = transform.position - target.transform.position;
             // Every collider on the layer mask must have a Rigidbody2D.
-            gg.GetComponent<Rigidbody2D>().AddForce((-ww+Vector3.up) *boomfroce, ForceMode2D.Impulse);
+            target.GetComponent<Rigidbody2D>().AddForce((-offset+Vector3.up) *boomfroce, ForceMode2D.Impulse);
 
             // A blast re-lights defused bombs in range.
-            if (gg.CompareTag("bomb") && gg.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("mie"))
+            if (target.CompareTag("bomb") && target.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("mie"))
             {
-                gg.GetComponent<Bomb>().Turnon();
+                target.GetComponent<Bomb>().Turnon();
             }
 
-            if (gg.CompareTag("Player") )
+            if (target.CompareTag("Player") )
             {
-                gg.GetComponent<IDamageable>().GetHit(1);
+                target.GetComponent<IDamageable>().GetHit(1);
             }
 
-            if (gg.CompareTag("people"))
+            if (target.CompareTag("people"))
             {
                 // "people"-tagged targets take 4 damage, while the player takes 1.
-                gg.GetComponent<IDamageable>().GetHit(4);
+                target.GetComponent<IDamageable>().GetHit(4);
             }
         }
 

@@ -8,13 +8,13 @@ public class animtor : MonoBehaviour
 {
     private Animator anim;
     private Rigidbody2D rb;
-    private PlayerController ww;
+    private PlayerController player;
     // Start is called before the first frame update
     void Start()
     {
         anim = GetComponent<Animator>();
         rb = GetComponent<Rigidbody2D>();
-        ww = GetComponent<PlayerController>();
+        player = GetComponent<PlayerController>();
     }
 
     // Update is called once per frame
@@ -22,9 +22,9 @@ public class animtor : MonoBehaviour
     {
         anim.SetFloat("Speed", Mathf.Abs(rb.velocity.x) );
         anim.SetFloat("Y", rb.velocity.y);
-        anim.SetBool("Jump", ww.isJumping);
+        anim.SetBool("Jump", player.isJumping);
 
-        anim.SetBool("ground", ww.isGround);
+        anim.SetBool("ground", player.isGround);
 
     }
 }

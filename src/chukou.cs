@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class chukou : MonoBehaviour
 {
-    private Animator anin;
+    private Animator anim;
     private BoxCollider2D box2d;
     // Start is called before the first frame update
     void Start()
     {
         // The trigger starts disabled, so the door cannot be used until Opendoor is called.
         GameManager.instance.Isdoor(this);
-        anin = GetComponent<Animator>();
+        anim = GetComponent<Animator>();
         box2d = GetComponent<BoxCollider2D>();
         box2d.enabled = false;
     }
     public void Opendoor()
     {
-        anin.SetBool("open", true);
+        anim.SetBool("open", true);
         box2d.enabled = true;
     }
 

@@ -3,14 +3,14 @@ using UnityEngine.SceneManagement;
 
 public class wuanydoor : MonoBehaviour
 {
-    Animator anin;
+    Animator anim;
     BoxCollider2D box2d;
     // Start is called before the first frame update
     void Start()
     {
-        anin = GetComponent<Animator>();
+        anim = GetComponent<Animator>();
         box2d = GetComponent<BoxCollider2D>();
-        anin.SetBool("open", true);
+        anim.SetBool("open", true);
         box2d.enabled = true;
     }
     public void OnTriggerEnter2D(Collider2D collision)
